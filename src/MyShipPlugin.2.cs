@@ -11,9 +11,7 @@ using System.Collections.Concurrent;
 using System.Diagnostics;
 using NLog;
 using ESRI.ArcGIS.Client;
-using ESRI.ArcGIS.Client.Tasks;
 using ESRI.ArcGIS.Client.Symbols;
-using ESRI.ArcGIS.Client.Projection;
 
 namespace MyShipPlugin
 {

@@ -12,8 +12,6 @@ using Xceed.Wpf.Toolkit;
 using ESRI.ArcGIS.Client;
 using ESRI.ArcGIS.Client.Geometry;
 using ESRI.ArcGIS.Client.Symbols;
-using ESRI.ArcGIS.Client.Tasks;
-using ESRI.ArcGIS.Client.Projection;
 
 using NLog;
 using GisCore;
