@@ -41,7 +41,7 @@ namespace MyShipPlugin
             set
             {
                 this.trajectoryText = value;
-                PropertyChanged.Raise(() => trajectoryText);
+                PropertyChanged.Raise(() => TrajectoryText);
             }
         }
 
