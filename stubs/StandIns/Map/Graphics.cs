@@ -78,7 +78,8 @@ namespace ESRI.ArcGIS.Client
 
         private void ItemChanged(object sender, PropertyChangedEventArgs e)
         {
-            Refresh();
+            // Other properties, such as a trail point's TTL that ages on every update, move nothing.
+            if (e.PropertyName == _xCoordinateBinding.Path.Path || e.PropertyName == _yCoordinateBinding.Path.Path) Refresh();
         }
 
         private void Refresh()
