@@ -841,8 +841,8 @@ namespace MyShipPlugin
 
             StackPanel sp = new StackPanel();
 
-            // The controls are added to this panel after it becomes the drop-down content. Only
-            // the position box and the ship gallery are added.
+            // The controls are added to this panel after it becomes the drop-down content: the
+            // three range ring controls, the position box and the ship gallery.
             backstagebtn.DropDownContent = sp;
 
             // Range ring radius in whole metres. Each step changes it by 10.
@@ -869,6 +869,9 @@ namespace MyShipPlugin
                 Margin = new Thickness(2),
                 ToolTip = "Průhlednost kružnice dosahu"
             };
+            sp.Children.Add(FixRangeRingNumeric);
+            sp.Children.Add(FixRangeColorPicker);
+            sp.Children.Add(OpacityNumeric);
            
             
             sp.Children.Add(new TextBlock { Text = "Umístění lodi na obrazovce", Margin = new Thickness(2), FontWeight = System.Windows.FontWeights.Bold });
