@@ -201,6 +201,8 @@ namespace MyShipPlugin
                     break;
                 case GPS_STATUS:
                     break;
+                case GPS_MOVEMENT:
+                    break;
                 case GPS_POSITION:
                     // arrived even if no fix
 
@@ -362,7 +364,7 @@ namespace MyShipPlugin
                     }
                     break;
                 default:
-                    // Events that are registered but have no case end here; the worker logs the
+                    // Only names that are not registered could end here; the worker logs the
                     // exception and continues.
                     throw new PluginEventException("Unhandled event");
             }
