@@ -1,5 +1,8 @@
 // Stand-in for the map library's symbols: written from the plug-in's callers.
 using System.Windows.Controls;
+using System.Windows.Markup;
+
+[assembly: XmlnsDefinition("http://schemas.esri.com/arcgis/client/2009", "ESRI.ArcGIS.Client.Symbols")]
 
 namespace ESRI.ArcGIS.Client.Symbols
 {
