@@ -162,8 +162,7 @@ namespace MyShipPlugin
 
                 try
                 {
-                    // Except for the rethrown InvalidOperationException, a failing event is logged
-                    // and the loop continues with the next one.
+                    // A failing event is logged and the loop continues with the next one.
                     ProcessNotifyEvent(ev);
                 }
                 catch (ThreadAbortException tae)
@@ -174,7 +173,6 @@ namespace MyShipPlugin
                 catch (InvalidOperationException ioe)
                 {
                     logger.Fatal("Invalid operation", ioe.Message);
-                    throw ioe;
                 }
                 catch (Exception exc)
                 {
