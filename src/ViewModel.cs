@@ -182,11 +182,12 @@ namespace MyShipPlugin
                 autoRotation = value;
                 PropertyChanged.Raise(() => AutoRotation);
 
-                // Turning auto rotation off puts the map back to north up. Turning it on waits for
-                // the next course update.
+                // Turning auto rotation off puts the map back to north up, and the stored course
+                // with it. Turning it on waits for the next course update.
                 if (!value)
                 {
                     _agrMapWindow.SetRotation(0);
+                    _oldCourse = 0;
                 }
             }
         }
