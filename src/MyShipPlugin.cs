@@ -23,7 +23,6 @@ namespace MyShipPlugin
     public class MyShipPlugin : SinglePlugin
     {
         private static readonly NLog.Logger Logger = NLog.LogManager.GetCurrentClassLogger();
-        private static readonly NLog.Logger logger = NLog.LogManager.GetCurrentClassLogger();
 
         private double DEFAULT_INITIAL_SCALE = 75000;
 
@@ -139,7 +138,7 @@ namespace MyShipPlugin
 
             if (worker == null)
             {
-                logger.Fatal("Method has been called unexpectally");
+                Logger.Fatal("Method has been called unexpectally");
                 return;
             }
 
@@ -167,16 +166,16 @@ namespace MyShipPlugin
                 }
                 catch (ThreadAbortException tae)
                 {
-                    logger.Fatal("Thread interrupted", tae.Message);
+                    Logger.Fatal("Thread interrupted", tae.Message);
                     break;
                 }
                 catch (InvalidOperationException ioe)
                 {
-                    logger.Fatal("Invalid operation", ioe.Message);
+                    Logger.Fatal("Invalid operation", ioe.Message);
                 }
                 catch (Exception exc)
                 {
-                    logger.Fatal(string.Format("Event processing failed: {0}", ev.Name), exc);
+                    Logger.Fatal(string.Format("Event processing failed: {0}", ev.Name), exc);
                 }
             }
         }
@@ -255,8 +254,6 @@ namespace MyShipPlugin
                             position = new MapPoint((double)e.Data["longitude"], (double)e.Data["latitude"]);
                             _headerControlModel.Boat.Latitude = position.Y;
                             _headerControlModel.Boat.Longitude = position.X;
-                            position.X = (position.X);
-                            position.Y = (position.Y);
                         }
                     }
 
@@ -338,7 +335,7 @@ namespace MyShipPlugin
 
                         if (_headerControlModel.Boat.Depth != status)
                         {
-                            _headerControlModel.Boat.Depth = (bool?)e.Data["status"];
+                            _headerControlModel.Boat.Depth = status;
                         }
                     }
                     break;
