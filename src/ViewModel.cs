@@ -33,7 +33,7 @@ namespace MyShipPlugin
 
         #region Поля
         [Import(typeof(IMapPlugin))]
-        IMapPlugin _agrMapWindow;
+        IMapPlugin _mapWindow;
 
         [Import]
         IControlManager _controlManager;
@@ -186,7 +186,7 @@ namespace MyShipPlugin
                 // with it. Turning it on waits for the next course update.
                 if (!value)
                 {
-                    _agrMapWindow.SetRotation(0);
+                    _mapWindow.SetRotation(0);
                     _oldCourse = 0;
                 }
             }
@@ -233,10 +233,10 @@ namespace MyShipPlugin
             Logger.Debug("Started OnimportsSatisfied MyShipPlugin.ViewModel");
 
             boatTraceGraphicsLyr = new GraphicsLayer { ID = "BoatTraceGraphicsLyr" };
-            _agrMapWindow.RegisterLayer(boatTraceGraphicsLyr);
+            _mapWindow.RegisterLayer(boatTraceGraphicsLyr);
 
             boatGraphicsLyr = new GraphicsLayer { ID = "BoatGraphicsLyr" };
-            _agrMapWindow.RegisterLayer(boatGraphicsLyr);
+            _mapWindow.RegisterLayer(boatGraphicsLyr);
 
             boatGraphicsLyr.Graphics.Add(_model.MainBoat);
 
@@ -265,13 +265,13 @@ namespace MyShipPlugin
             simpleRenderer.Symbol = (MarkerSymbol)tempResourceDictionary["TraceSymbol"];
             boatTraceGraphicsLyr.Renderer = simpleRenderer;
 
-            this._agrMapWindow.ChangeCoordinatePanel(_headerControl);
+            this._mapWindow.ChangeCoordinatePanel(_headerControl);
 
             //Следим за изменением свойств плагина и отрсовыаем их на форме
             _props.Updated += _props_Updated;
 
-            _agrMapWindow.MapExtentChanging += _agrMapWindow_MapExtentChanging;
-            _agrMapWindow.MapMouseMove += _agrMapWindow_MapMouseMove;
+            _mapWindow.MapExtentChanging += _mapWindow_MapExtentChanging;
+            _mapWindow.MapMouseMove += _mapWindow_MapMouseMove;
 
             Logger.Debug("Ended OnimportsSatisfied MyShipPlugin.ViewModel");
         }
@@ -318,7 +318,7 @@ namespace MyShipPlugin
         /// Обработчик события изменения координат курсора.
         /// Обновляет текущее положение курсора.
         /// </summary>
-        void _agrMapWindow_MapMouseMove(MapPoint position, ref bool handled)
+        void _mapWindow_MapMouseMove(MapPoint position, ref bool handled)
         {
             // A null position leaves the last cursor coordinates in the panel unchanged.
             if (position != null)
@@ -358,10 +358,10 @@ namespace MyShipPlugin
                 }
             );
 
-            var navigationPanelButtonsCenter = (_controlManager.GetMenuControl(typeof(MapNavigationPanel)) as MapNavigationPanel);
-            navigationPanelButtonsCenter.CenterBtn.Command = CenterBoatCmd;
-            navigationPanelButtonsCenter.ZoomInBtn.Command = ZoomInCmd;
-            navigationPanelButtonsCenter.ZoomOutBtn.Command = ZoomOutCmd;
+            var navigationPanel = (_controlManager.GetMenuControl(typeof(MapNavigationPanel)) as MapNavigationPanel);
+            navigationPanel.CenterBtn.Command = CenterBoatCmd;
+            navigationPanel.ZoomInBtn.Command = ZoomInCmd;
+            navigationPanel.ZoomOutBtn.Command = ZoomOutCmd;
 
             Logger.Debug("ended");
         }
@@ -398,9 +398,9 @@ namespace MyShipPlugin
                         var mp = _model.MainBoat.Geometry as MapPoint;
 
                         // autocentering
-                        if (AutoCenter && !new MapPoint(mp.X, mp.Y).Extent.Intersects(_agrMapWindow.GetExtent().Expand(0.8)) && _autoCenterStopwatch.ElapsedMilliseconds > 5000)
+                        if (AutoCenter && !new MapPoint(mp.X, mp.Y).Extent.Intersects(_mapWindow.GetExtent().Expand(0.8)) && _autoCenterStopwatch.ElapsedMilliseconds > 5000)
                         {
-                            _agrMapWindow.CenterTo(mp.X, mp.Y, _props.OwnShipScreenPositionPercentageUpDown);
+                            _mapWindow.CenterTo(mp.X, mp.Y, _props.OwnShipScreenPositionPercentageUpDown);
                             _autoCenterStopwatch.Reset();
                         }
 
@@ -442,9 +442,9 @@ namespace MyShipPlugin
                         {
                             // The map is rotated by the negative course so the course points up.
                             // The ship is then drawn at 0 relative to the map.
-                            _agrMapWindow.SetRotation(-(course.Value));
+                            _mapWindow.SetRotation(-(course.Value));
                             _model.MainBoat.Attributes["Bearing"] = 0;
-                            _oldCourse = (double)course.Value;
+                            _oldCourse = course.Value;
                             _autoRotateStopwatch.Reset();
                         }
                         else
@@ -460,14 +460,14 @@ namespace MyShipPlugin
                         // Vector length in screen units is the speed in knots times 720 (12 × 60),
                         // divided by the map resolution, and made negative. At 10 knots and
                         // resolution 100, that gives -72.
-                        _model.MainBoat.Attributes["speedVector"] = speed * 12 * 60 * (-1) / _agrMapWindow.MapResolution;
+                        _model.MainBoat.Attributes["speedVector"] = speed * 12 * 60 * (-1) / _mapWindow.MapResolution;
                     }
 
                     // The ring size is its radius over the map resolution. The offset is minus
                     // half that size plus 10. For example, a radius of 1000 at resolution 10 gives
                     // a scale of 100 and a move of -40.
-                    _model.MainBoat.Attributes["fixedRangeRing1Scale"] = _props.MainBoatFixedRangeRingRadius / _agrMapWindow.MapResolution;
-                    _model.MainBoat.Attributes["fixedRangeRing1Move"] = -((_props.MainBoatFixedRangeRingRadius / _agrMapWindow.MapResolution) / 2 - 10);
+                    _model.MainBoat.Attributes["fixedRangeRing1Scale"] = _props.MainBoatFixedRangeRingRadius / _mapWindow.MapResolution;
+                    _model.MainBoat.Attributes["fixedRangeRing1Move"] = -((_props.MainBoatFixedRangeRingRadius / _mapWindow.MapResolution) / 2 - 10);
                 }));
             Logger.Debug("ended");
         }
@@ -476,11 +476,11 @@ namespace MyShipPlugin
         /// <summary>
         /// Обработчик события изменения линзы, перевычисляет радус основного радиуса обзора
         /// </summary>
-        void _agrMapWindow_MapExtentChanging(Envelope extent, double scale, double resolution)
+        void _mapWindow_MapExtentChanging(Envelope extent, double scale, double resolution)
         {
             Logger.Debug("started");
-            _model.MainBoat.Attributes["fixedRangeRing1Scale"] = _props.MainBoatFixedRangeRingRadius / _agrMapWindow.MapResolution;
-            _model.MainBoat.Attributes["fixedRangeRing1Move"] = -((_props.MainBoatFixedRangeRingRadius / _agrMapWindow.MapResolution) / 2 - 10);
+            _model.MainBoat.Attributes["fixedRangeRing1Scale"] = _props.MainBoatFixedRangeRingRadius / _mapWindow.MapResolution;
+            _model.MainBoat.Attributes["fixedRangeRing1Move"] = -((_props.MainBoatFixedRangeRingRadius / _mapWindow.MapResolution) / 2 - 10);
             Logger.Debug("ende");
         }
 
@@ -522,7 +522,7 @@ namespace MyShipPlugin
                 var point = _model.MainBoat.Geometry as MapPoint;
                 // Zoom level 0 is passed to the map plugin. If the ship has no position yet,
                 // nothing happens.
-                _agrMapWindow.ZoomTo(point.X, point.Y, 0);
+                _mapWindow.ZoomTo(point.X, point.Y, 0);
             }
             Logger.Debug("ended");
         }
@@ -531,12 +531,12 @@ namespace MyShipPlugin
         {
             // Zoom in uses a factor of 2 and zoom out uses 0.5, so one click of each returns to
             // the original scale.
-            get { return _zoomInCmd ?? (_zoomInCmd = new RelayCommand(param => _agrMapWindow.Zoom(2))); }
+            get { return _zoomInCmd ?? (_zoomInCmd = new RelayCommand(param => _mapWindow.Zoom(2))); }
         }
 
         private ICommand ZoomOutCmd
         {
-            get { return _zoomOutCmd ?? (_zoomOutCmd = new RelayCommand(param => _agrMapWindow.Zoom(0.5))); }
+            get { return _zoomOutCmd ?? (_zoomOutCmd = new RelayCommand(param => _mapWindow.Zoom(0.5))); }
         }
 
         #endregion
