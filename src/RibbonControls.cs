@@ -23,14 +23,14 @@ namespace MyShipPlugin
         {
             // The group's name is the class name, "ShipGroup". Other controls register under the
             // path "HomeRibbonTab/ShipGroup", so renaming this class moves or breaks them.
-            var backstagebtn = new RadRibbonGroup
+            var group = new RadRibbonGroup
             {
                 Name = this.GetType().Name,
                 Header = "Loď",
                 Icon = null
             };
 
-            return backstagebtn;
+            return group;
         }
     }
 
@@ -231,7 +231,7 @@ namespace MyShipPlugin
 
         protected override FrameworkElement GetRegistrationControl()
         {
-            var backstagebtn = new RadRibbonSplitButton()
+            var settingsButton = new RadRibbonSplitButton()
             {
                 SmallImage = new BitmapImage(new Uri("/MyShipPlugin;component/icons/settings2_16x16.png", UriKind.RelativeOrAbsolute)),
                 LargeImage = new BitmapImage(new Uri("/MyShipPlugin;component/icons/settings32.png", UriKind.RelativeOrAbsolute)),
@@ -244,7 +244,7 @@ namespace MyShipPlugin
 
             // The controls are added to this panel after it becomes the drop-down content: the
             // three range ring controls, the position box and the ship gallery.
-            backstagebtn.DropDownContent = sp;
+            settingsButton.DropDownContent = sp;
 
             // Range ring radius in whole metres. Each step changes it by 10.
             FixRangeRingNumeric = new IntegerUpDown()
@@ -298,7 +298,7 @@ namespace MyShipPlugin
             };
 
             sp.Children.Add(ShipShapeGallery);
-            return backstagebtn;
+            return settingsButton;
         }
 
         #endregion Registration

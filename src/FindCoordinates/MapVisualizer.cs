@@ -30,18 +30,18 @@ namespace MyShipPlugin.FindCoordinates
 
         public GraphicsLayer CoordinatesGraphicsLayer { get; private set; }
 
-        public MapVisualizer(IMapPlugin mapPlugin, FindCoordinatesModel aisModel)
+        public MapVisualizer(IMapPlugin mapPlugin, FindCoordinatesModel findCoordinatesModel)
         {
             Logger.Debug("started");
             _mapPlugin = mapPlugin;
-            _findCoordinatesModel = aisModel;
+            _findCoordinatesModel = findCoordinatesModel;
 
             // The pack URI requires Graphic/ResourceDictionary.xaml in this assembly with a
             // "TargetFindCoordinate" key; otherwise the cast or lookup in
             // CreateCoordinatesGraphicsLayer fails.
-            var MarkerResource = new ResourceDictionary { Source = new Uri("/MyShipPlugin;component/Graphic/ResourceDictionary.xaml", UriKind.Relative) };
+            var markerResource = new ResourceDictionary { Source = new Uri("/MyShipPlugin;component/Graphic/ResourceDictionary.xaml", UriKind.Relative) };
             _visualizerResourceDictionary = new ResourceDictionary();
-            _visualizerResourceDictionary.MergedDictionaries.Add(MarkerResource);
+            _visualizerResourceDictionary.MergedDictionaries.Add(markerResource);
 
             CreateCoordinatesGraphicsLayer();
 
