@@ -290,7 +290,7 @@ namespace MyShipPlugin
             Coordinate boatPoint = new Coordinate(_boat.Longitude, _boat.Latitude);
             Coordinate cursorPoint = new Coordinate(Longitude, Latitude);
             Bearing = boatPoint.Bearing(cursorPoint);
-            Distance = (boatPoint.DistanceHaversine(cursorPoint)) * 1000;
+            Distance = boatPoint.DistanceHaversine(cursorPoint) * 1000;
         }
 
         public double Latitude
@@ -375,7 +375,7 @@ namespace MyShipPlugin
         }
 
         /// <summary>
-        /// Hlouybka
+        /// Hloubka
         /// </summary>
         public string DepthCursorText
         {

@@ -123,11 +123,11 @@ namespace MyShipPlugin
             _props.Updated -= _props_Updated;
 
             // The colour is stored as its string form rather than as a Color value.
-            mainBoat.Attributes.Add("fixedRangeColor", (_props.MainBoatFixedRangeColor).ToString());
-            mainBoat.Attributes.Add("fixedRangeOpacity", (_props.MainBoatFixedRangeOpacity));
-            mainBoat.Attributes.Add("MainBoatSpeedVectorToggle", (_props.MainBoatSpeedVectorToggle));
-            mainBoat.Attributes.Add("MainBoatHeadingToggle", (_props.MainBoatHeadingToggle));
-            mainBoat.Attributes.Add("boatType", (_props.BoatType));
+            mainBoat.Attributes.Add("fixedRangeColor", _props.MainBoatFixedRangeColor.ToString());
+            mainBoat.Attributes.Add("fixedRangeOpacity", _props.MainBoatFixedRangeOpacity);
+            mainBoat.Attributes.Add("MainBoatSpeedVectorToggle", _props.MainBoatSpeedVectorToggle);
+            mainBoat.Attributes.Add("MainBoatHeadingToggle", _props.MainBoatHeadingToggle);
+            mainBoat.Attributes.Add("boatType", _props.BoatType);
 
         }
          
